@@ -39,9 +39,10 @@ public class PasswordGenerator
     {
         string _password = string.Empty;
 
+        PasswordLengthValidator();
         CreatePasswordCharArray();
 
-        int passwordLength = GetCryptographicRandomNumber(Minimum, Maximum);
+        int passwordLength = GetCryptographicRandomNumber(Minimum, Maximum + 1);
         var passwordSb = new StringBuilder(Maximum) { Capacity = Maximum };
 
         char nextCharacter = '\n';
@@ -72,7 +73,7 @@ public class PasswordGenerator
     private char GetRandomCharacter()
     {
         int upperBound = PasswordCharArray.GetUpperBound(0);
-        int randomCharacterPosition = GetCryptographicRandomNumber(PasswordCharArray.GetLowerBound(0), upperBound);
+        int randomCharacterPosition = GetCryptographicRandomNumber(PasswordCharArray.GetLowerBound(0), upperBound + 1);
 
         char randomCharacter = PasswordCharArray[randomCharacterPosition];
 

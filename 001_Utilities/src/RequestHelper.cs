@@ -59,7 +59,9 @@ public static class RequestHelper
         
         try
         {
-            return (T)Convert.ChangeType(value, typeof(T));
+            // Nullable и перечисления преобразуются через свой базовый тип.
+            Type type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
+            return (T)(type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type));
         }
         catch
         {
