@@ -36,8 +36,8 @@ public class JaroWinkler
         if (matches == 0)
             return 0;
 
-        // Matched characters that stand in another order, counted once per pair.
-        int halfTranspositions = 0;
+        // Matched characters that stand in another order; each transposition counts two of them.
+        int outOfOrder = 0;
         for (int i = 0, j = 0; i < first.Length; i++)
         {
             if (!firstMatched[i])
@@ -45,12 +45,12 @@ public class JaroWinkler
             while (!secondMatched[j])
                 j++;
             if (first[i] != second[j])
-                halfTranspositions++;
+                outOfOrder++;
             j++;
         }
 
         float m = matches;
-        float jaro = (m / first.Length + m / second.Length + (m - halfTranspositions / 2f) / m) / 3;
+        float jaro = (m / first.Length + m / second.Length + (m - outOfOrder / 2f) / m) / 3;
         if (jaro <= BoostThreshold)
             return jaro;
 
