@@ -112,6 +112,11 @@ public class PasswordGenerator
         {
             Maximum = 50;
         }
+
+        if (Minimum > 50)
+        {
+            Minimum = 50;
+        }
     }
 
     private void CreatePasswordCharArray()

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Security.Permissions;
 using System.Text;
 using System.Xml.Serialization;
@@ -13,11 +14,12 @@ using System.Xml.Serialization;
 public static class XMLSerializerHelper
 {
     /// <summary>
-    /// Serializers are cached per type because building one is costly; the dictionary has no lock,
-    /// so concurrent first use of a type can race on Add.
+    /// Serializers are cached per type because building one is costly; the lookup is synchronized,
+    /// so concurrent first use of a type adds it once.
     /// </summary>
     private static Dictionary<Type, XmlSerializer[]> _map;
 
+    [MethodImpl(MethodImplOptions.Synchronized)]
     private static XmlSerializer[] GetXmlSerializerBy(Type type)
     {
         if (_map == null)
@@ -50,6 +52,11 @@ public static class XMLSerializerHelper
         // written root element.
         namespaces.Add(string.Empty, string.Empty);
 
+        // The object is serialized before the existing file is removed, so a failure leaves that file
+        // as it was.
+        var buffer = new MemoryStream();
+        serializers[0].Serialize(buffer, @object, namespaces);
+
         // The existing file is removed first because CreateNew throws when the file is already
         // there.
         if (File.Exists(fileName))
@@ -58,7 +65,7 @@ public static class XMLSerializerHelper
         FileStream fstream = null;
         using (fstream = new FileStream(fileName, FileMode.CreateNew))
         {
-            serializers[0].Serialize(fstream, @object, namespaces);
+            buffer.WriteTo(fstream);
             fstream.Close();
         }
         if (fstream != null)
@@ -74,9 +81,8 @@ public static class XMLSerializerHelper
             return false;
         }
 
-        // This overload builds a fresh serializer on every call instead of using the cache, and
-        // leaves the caller's stream open.
-        XmlSerializer[] serializers = XmlSerializer.FromTypes(new[] { typeof(T) });
+        // This overload leaves the caller's stream open.
+        XmlSerializer[] serializers = GetXmlSerializerBy(typeof(T));
         var namespaces = new XmlSerializerNamespaces();
         namespaces.Add(prefix, ns);
         serializers[0].Serialize(stream, @object, namespaces);
@@ -116,17 +122,16 @@ public static class XMLSerializerHelper
         XmlSerializer[] serializers = GetXmlSerializerBy(typeof (T));
 
         object obj;
-        // Encoding.Default is the system ANSI code page, so characters outside it are lost before
-        // parsing.
-        byte[] byteArray = Encoding.Default.GetBytes(XmlBody);
-        MemoryStream memStream = null;
-        using (memStream = new MemoryStream(byteArray))
+        // The string is read as characters, so neither the system code page nor the declared
+        // encoding changes them.
+        StringReader reader = null;
+        using (reader = new StringReader(XmlBody))
         {
-            obj = serializers[0].Deserialize(memStream);
-            memStream.Close();
+            obj = serializers[0].Deserialize(reader);
+            reader.Close();
         }
-        if (memStream != null)
-            memStream.Dispose();
+        if (reader != null)
+            reader.Dispose();
 
         return (obj == null || obj.GetType() != typeof (T)) ? default(T) : (T) obj;
     }

@@ -69,4 +69,15 @@ public class LoadingManagerTests : ILoadable
         Assert.Equal(-1, _completedCount);
         Assert.Empty(_loaded);
     }
+
+    [Fact]
+    public void StartLoading_WhenPageFunctionThrows_CallsErrorAction()
+    {
+        Run(new LoadingManager<string, LoadingManagerFilter>(this, (LoadingManagerFilter filter, out string error) =>
+        {
+            throw new System.InvalidOperationException("connection lost");
+        }));
+
+        Assert.Equal("connection lost", _error);
+    }
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using Xunit;
 
 public class PasswordGeneratorTests
@@ -43,7 +44,7 @@ public class PasswordGeneratorTests
     }
 
     [Fact]
-    public void GeneratePassword_LengthLimits_AreValidatedFirst()
+    public async Task GeneratePassword_LengthLimits_AreValidatedFirst()
     {
         var tooShort = new PasswordGenerator { Minimum = -5, Maximum = 1 };
         Assert.Equal(1, tooShort.GeneratePassword().Length);
@@ -52,5 +53,9 @@ public class PasswordGeneratorTests
         var tooLong = new PasswordGenerator { Minimum = 45, Maximum = 80, RepeatCharacters = true };
         Assert.All(Enumerable.Range(0, 30), i => Assert.InRange(tooLong.GeneratePassword().Length, 45, 50));
         Assert.Equal(50, tooLong.Maximum);
+
+        var moreThanTheLetters = Task.Run(() => new PasswordGenerator { Minimum = 60 }.GeneratePassword());
+        Assert.Same(moreThanTheLetters, await Task.WhenAny(moreThanTheLetters, Task.Delay(10000)));
+        Assert.Equal(50, (await moreThanTheLetters).Distinct().Count());
     }
 }

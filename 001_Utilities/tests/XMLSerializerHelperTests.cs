@@ -31,6 +31,18 @@ public class XMLSerializerHelperTests
     }
 
     [Fact]
+    public void LoadDataFromString_KeepsEveryCharacter()
+    {
+        var text = new StringWriter();
+        new XmlSerializer(typeof(Item)).Serialize(text, new Item { Name = "Zażółć €", Count = 3 });
+
+        Item item = XMLSerializerHelper.LoadDataFromString<Item>(text.ToString());
+
+        Assert.Equal("Zażółć €", item.Name);
+        Assert.Equal(3, item.Count);
+    }
+
+    [Fact]
     public void LoadData_OfMissingFileOrDerivedType_GivesDefault()
     {
         Assert.Null(XMLSerializerHelper.LoadData<Item>(_file));

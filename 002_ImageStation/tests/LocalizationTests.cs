@@ -41,6 +41,7 @@ public class LocalizationTests : IDisposable
 
         CultureManager.Instance.ChangeCulture("pl");
         Assert.Equal("Kolor", ScanColorSettings.Color.GetDescription());
+        Assert.Equal("5", ((ScanColorSettings)5).GetDescription());
         Assert.Equal(new[] { new KeyValuePair<Enum, string>(DirectionDpiSettings.Auto, "Automatycznie") }, typeof(DirectionDpiSettings).ToList());
     }
 

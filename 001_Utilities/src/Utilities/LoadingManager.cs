@@ -248,9 +248,10 @@ namespace Utilities
         /// </summary>
         public void StopLoading()
         {
-            if (lazyLoadingThread != null)
+            Thread thread = lazyLoadingThread;
+            if (thread != null)
             {
-                lazyLoadingThread.Abort();
+                thread.Abort();
                 lazyLoadingThread = null;
                 AlreadyLoaded = false;
             }
@@ -286,6 +287,8 @@ namespace Utilities
                 catch (Exception ex)
                 {
                     LoggerHelper.WriteException(ex);
+                    OnError(ex.Message);
+                    lazyLoadingThread = null;
                 }
             });
             lazyLoadingThread.IsBackground = true;

@@ -19,9 +19,9 @@ namespace ImageStation.Enums
 			}
 			string description = value.ToString();
 			// A value that matches no single named field, such as a combined flags value, gives a
-			// null FieldInfo here.
+			// null FieldInfo here and keeps its ToString() text.
 			FieldInfo fieldInfo = value.GetType().GetField(description);
-			DescriptionAttribute[] attributes = (DescriptionAttribute[])fieldInfo.GetCustomAttributes(typeof(DescriptionAttribute), false);
+			DescriptionAttribute[] attributes = (DescriptionAttribute[])fieldInfo?.GetCustomAttributes(typeof(DescriptionAttribute), false);
 			// Only the first DescriptionAttribute is used; without one the enum member name is
 			// returned.
 			if(attributes != null && attributes.Length > 0) {
