@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Security.Permissions;
-using System.Text;
 using System.Xml.Serialization;
 
 /// <summary>
