@@ -12,7 +12,7 @@ public static class LoggerHelper
 
     #region Service methods
 
-    static DateTime _dt1;
+    static DateTime _startTime;
     static string _functionName;
 
     public static string CurrentLogFile
@@ -26,15 +26,15 @@ public static class LoggerHelper
             return;
 
         //writing inner exceptions
-        for (Exception ile = exception.InnerException; ile != null; ile = ile.InnerException)
+        for (Exception innerException = exception.InnerException; innerException != null; innerException = innerException.InnerException)
         {
             try
             {
-                LogWriterLight.Instance.writeToLogFile("InnerException: \n" + ile, _error);
+                LogWriterLight.Instance.writeToLogFile("InnerException: \n" + innerException, _error);
             }
             catch
             {
-                LogWriterLight.Instance.writeToLogFile("InnerException: \n" + ile.Message, _error);
+                LogWriterLight.Instance.writeToLogFile("InnerException: \n" + innerException.Message, _error);
             }
         }
 
@@ -60,18 +60,17 @@ public static class LoggerHelper
 
     public static void TimerStart(string functionName)
     {
-        _dt1 = DateTime.Now;
+        _startTime = DateTime.Now;
         _functionName = functionName;
     }
 
     public static void TimerStop(bool writeSeparator = false)
     {
-        DateTime dt2 = DateTime.Now;
-        TimeSpan dt3 = dt2 - _dt1;
+        DateTime stopTime = DateTime.Now;
+        TimeSpan duration = stopTime - _startTime;
 
         // writing "information" message to log file 
-        string str = string.Format("Function '{0}'. Start in '{1}'. Stop in '{2}'. Duration time '{3}'", _functionName, _dt1.ToLongTimeString(), dt2.ToLongTimeString(), FormatTimeSpan(dt3));
-        WriteMessageToLog(str, writeSeparator);
+        WriteMessageToLog(string.Format("Function '{0}'. Start in '{1}'. Stop in '{2}'. Duration time '{3}'", _functionName, _startTime.ToLongTimeString(), stopTime.ToLongTimeString(), FormatTimeSpan(duration)), writeSeparator);
     }
 
     private static string FormatTimeSpan(TimeSpan span)
@@ -84,7 +83,7 @@ public static class LoggerHelper
     {
         private static LogWriterLight _instance;
 
-        static readonly object _syncLoc = new object();
+        static readonly object _syncLock = new object();
 
         readonly string _separator = string.Empty.PadRight(80, '-');
 
@@ -138,7 +137,7 @@ public static class LoggerHelper
             try
             {
                 //создаем метод синхронизации записи в файл для нескольких потоков, иначе - файл будет открыт для записи уже в другом потоке
-                lock (_syncLoc) 
+                lock (_syncLock) 
                     File.AppendAllText(FullFileName, sb.ToString());
             }
             catch (Exception)
