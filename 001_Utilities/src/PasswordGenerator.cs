@@ -37,13 +37,11 @@ public class PasswordGenerator
 
     public string GeneratePassword()
     {
-        string _password = string.Empty;
-
         PasswordLengthValidator();
         CreatePasswordCharArray();
 
         int passwordLength = GetCryptographicRandomNumber(Minimum, Maximum + 1);
-        var passwordSb = new StringBuilder(Maximum) { Capacity = Maximum };
+        var passwordSb = new StringBuilder(Maximum);
 
         char nextCharacter = '\n';
 
@@ -65,9 +63,7 @@ public class PasswordGenerator
             passwordSb.Append(nextCharacter);
         }
 
-        _password = passwordSb.ToString();
-
-        return _password;
+        return passwordSb.ToString();
     }
 
     private char GetRandomCharacter()
@@ -75,9 +71,7 @@ public class PasswordGenerator
         int upperBound = PasswordCharArray.GetUpperBound(0);
         int randomCharacterPosition = GetCryptographicRandomNumber(PasswordCharArray.GetLowerBound(0), upperBound + 1);
 
-        char randomCharacter = PasswordCharArray[randomCharacterPosition];
-
-        return randomCharacter;
+        return PasswordCharArray[randomCharacterPosition];
     }
 
     protected int GetCryptographicRandomNumber(int lowerLimit, int upperLimit)
@@ -121,17 +115,17 @@ public class PasswordGenerator
 
     private void CreatePasswordCharArray()
     {
-        byte[] _englishAplhabetBytes = PasswordEncode.GetBytes("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ");
-        this.EnglishAlphabet = PasswordEncode.GetChars(_englishAplhabetBytes);
+        byte[] englishAlphabetBytes = PasswordEncode.GetBytes("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ");
+        this.EnglishAlphabet = PasswordEncode.GetChars(englishAlphabetBytes);
 
-        byte[] _russianAplhabetBytes = PasswordEncode.GetBytes("абвгдежзиклмнопрстуфхцчшщъыьэюяАБВГДЕЖЗИКЛМНОПРСТУФХЦЧШЩЫЬЭЮЯ");
-        this.RussianAlphabet = PasswordEncode.GetChars(_russianAplhabetBytes);
+        byte[] russianAlphabetBytes = PasswordEncode.GetBytes("абвгдежзиклмнопрстуфхцчшщъыьэюяАБВГДЕЖЗИКЛМНОПРСТУФХЦЧШЩЫЬЭЮЯ");
+        this.RussianAlphabet = PasswordEncode.GetChars(russianAlphabetBytes);
 
-        byte[] _numbersBytes = PasswordEncode.GetBytes("0123456789");
-        this.Numbers = PasswordEncode.GetChars(_numbersBytes);
+        byte[] numbersBytes = PasswordEncode.GetBytes("0123456789");
+        this.Numbers = PasswordEncode.GetChars(numbersBytes);
 
-        byte[] _specialSymbolsBytes = PasswordEncode.GetBytes(".,!?()$#%[]}{/");
-        this.SpecialSymbols = PasswordEncode.GetChars(_specialSymbolsBytes);
+        byte[] specialSymbolsBytes = PasswordEncode.GetBytes(".,!?()$#%[]}{/");
+        this.SpecialSymbols = PasswordEncode.GetChars(specialSymbolsBytes);
 
         PasswordCharArray = this.EnglishAlphabet;
 
