@@ -122,19 +122,19 @@ namespace Utilities
         }
 
         /// <summary>
-        /// Метод рекурсивного вызова, если метод заполнения таблицы (getResultsPageAction) был инициализирован.
+        /// Метод постраничной подгрузки, если метод заполнения таблицы (getResultsPage) был инициализирован.
         /// </summary>
         private void LoadPages()
         {
-            int gpCount = 1;
-            int RCount = 0;
+            int pageNumber = 1;
+            int recordCount = 0;
             string error;
             List<TRes> resPage;
             TFilter filter = caller.GetFilter() as TFilter;
 
             do
             {
-                filter.Page = gpCount++;
+                filter.Page = pageNumber++;
                 filter.PageLength = PageLength;
 
                 resPage = getResultsPage(filter, out error);
@@ -146,7 +146,7 @@ namespace Utilities
                     return;
                 }
 
-                RCount += resPage.Count;
+                recordCount += resPage.Count;
                 if (resPage.Count > 0)
                 {
                     OnPageLoaded(resPage);
@@ -154,12 +154,12 @@ namespace Utilities
 
             } while (resPage.Count > 0 && resPage.Count == PageLength);
 
-            OnAllLoaded(RCount);
+            OnAllLoaded(recordCount);
             lazyLoadingThread = null;
         }
 
         /// <summary>
-        /// Метод, вызываемый, если метод заполнения таблицы (getResultsPageAction == null), или отсутствует обратная связь с вызывающим объектом.
+        /// Метод, вызываемый, если метод заполнения таблицы (getResultsPage == null), или отсутствует обратная связь с вызывающим объектом.
         /// </summary>
         private void LoadAll()
         {
@@ -295,10 +295,10 @@ namespace Utilities
             lazyLoadingThread.Start();
         }
 
-        public delegate List<TResult> GetResFunc<TF, TB, TS, TResult>(TFilter filter, 
-            out bool isFullyLoaded, out string err);
+        public delegate List<TResult> GetResFunc<TF, TB, TS, TResult>(TF filter, 
+            out TB isFullyLoaded, out TS err);
 
-        public delegate List<TResult> GetResPageFunc<TF, TS, TResult>(TFilter filter, out string error);
+        public delegate List<TResult> GetResPageFunc<TF, TS, TResult>(TF filter, out TS error);
     }
 
 }
