@@ -69,7 +69,7 @@ public static class StringMetricsExtensions
         var res = new Similarity();
         res.SourceString = source;
 
-        var f = new JaroWinkler();
+        var jaroWinkler = new JaroWinkler();
         char[] charsToSplit = new char[] { ' ', '-', ',', '.', '"' };
         string[] sourceParts = source.Split(charsToSplit, StringSplitOptions.RemoveEmptyEntries);
         string[] targetParts = target.Split(charsToSplit, StringSplitOptions.RemoveEmptyEntries);
@@ -80,7 +80,7 @@ public static class StringMetricsExtensions
             string maxSimilarPart = string.Empty;
             foreach( var sourcePart in sourceParts )
             {
-                float similar = f.GetDistance(sourcePart, targetPart);
+                float similar = jaroWinkler.GetDistance(sourcePart, targetPart);
                 if( similar > maxSimilar )
                 {
                     maxSimilar = similar;
@@ -97,8 +97,7 @@ public static class StringMetricsExtensions
                 res.MaxSimilarParts.Add(new KeyValuePair<string, float>(maxSimilarPart, maxSimilar));
         }
 
-        float r = (sims.Count() > 0) ? sims.Average() : 0;
-        res.Factor = r;
+        res.Factor = (sims.Count() > 0) ? sims.Average() : 0;
         return res;
     }
 }
