@@ -29,9 +29,9 @@ public static class XMLSerializerHelper
 
         // FromTypes returns one serializer per requested type, so index 0 is always the serializer
         // for the given type.
-        XmlSerializer[] zs = XmlSerializer.FromTypes(new Type[] {type});
-        _map.Add(type, zs);
-        return zs;
+        XmlSerializer[] serializers = XmlSerializer.FromTypes(new Type[] {type});
+        _map.Add(type, serializers);
+        return serializers;
     }
 
     /// <summary>
@@ -114,7 +114,7 @@ public static class XMLSerializerHelper
     /// <summary>
     /// Loads the data from string.
     /// </summary>
-    /// <param name="XmlBody">The CFG body.</param>
+    /// <param name="XmlBody">The XML body.</param>
     [PermissionSet(SecurityAction.Demand, Name = "FullTrust")]
     public static T LoadDataFromString<T>(string XmlBody) where T : new()
     {
